@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using System.Resources;
+using System.Security.Principal;
+using System.Windows.Forms;
+
+namespace WinAutomation.Actions.Runtime
+{
+    /// <summary>
+    /// Hosts the job as a single executable: referenced assemblies travel as embedded resources and
+    /// are loaded into the domain before any form is created.
+    /// </summary>
+    internal static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main(string[] args)
+        {
+            // Must run before Form1 is constructed, since Form1 touches types from the embedded
+            // assemblies.
+            LoadAssembliesFromResources();
+
+            AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(CurrentDomain_AssemblyResolve);
+
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new Form1(args));
+        }
+
+        static System.Reflection.Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
+        {
+
+            foreach (System.Reflection.Assembly assemblyToCheck in System.AppDomain.CurrentDomain.GetAssemblies())
+            {
+                // Compares only the simple name before the first comma, so a loaded assembly
+                // satisfies a request for any version or key. A name with no comma makes IndexOf
+                // return -1 and Substring throw.
+                if (args.Name.Substring(0, args.Name.IndexOf(",")) == assemblyToCheck.GetName().Name)
+                {
+                    return assemblyToCheck;
+                }
+            }
+            return null;
+        }
+
+        static void LoadAssembliesFromResources()
+        {
+            // Every manifest resource is tried as an assembly; resources that are not valid images
+            // throw BadImageFormatException and are skipped.
+            foreach (string resourceName in System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceNames())
+            {
+                try
+                {
+                    System.IO.Stream assemblyStream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName);
+                    assemblyStream.Position = 0;
+                    Byte[] assemblyByteArray = new Byte[assemblyStream.Length];
+                    // A single Read call is assumed to fill the whole buffer.
+                    assemblyStream.Read(assemblyByteArray, 0, assemblyByteArray.Length);
+                    System.Reflection.Assembly.Load(assemblyByteArray);
+                }
+                catch (BadImageFormatException)
+                {
+
+                }
+            }
+        }
+
+
+    }
+}
