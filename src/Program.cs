@@ -26,6 +26,14 @@ namespace WinAutomation.Actions.Runtime
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            RunForm1(args);
+        }
+
+        // Form1 is named only here: Mono loads the types of Form1's fields when it compiles the
+        // method that names it, which in Main would be before the assemblies above are loaded.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static void RunForm1(string[] args)
+        {
             Application.Run(new Form1(args));
         }
 
