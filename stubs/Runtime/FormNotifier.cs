@@ -3,7 +3,6 @@
 // window manager has no title bar to close it by).
 using System;
 using System.Drawing;
-using System.Threading;
 using System.Windows.Forms;
 
 namespace WinAutomation.Shared.Runtime
@@ -19,6 +18,8 @@ namespace WinAutomation.Shared.Runtime
         private readonly Label _MessageLabel;
         private readonly Label _OutcomeLabel;
         private readonly Button _StopButton;
+        private readonly System.Windows.Forms.Timer _StepTimer = new System.Windows.Forms.Timer { Interval = 100 };
+        private volatile string _EnteredStep = string.Empty;
 
         public event Action<Guid> StopInstance;
         public event EventHandler<NotifierClosedEventArgs> NotifierClosed;
@@ -39,10 +40,13 @@ namespace WinAutomation.Shared.Runtime
             _StopButton = AddButton("Stop", 250);
             _StopButton.Click += (sender, e) => { if (StopInstance != null) { StopInstance(_InstanceId); } };
             AddButton("Close", 335).Click += (sender, e) => Close();
+            _StepTimer.Tick += (sender, e) => _StepLabel.Text = _EnteredStep;
+            Load += (sender, e) => _StepTimer.Start();
             // Raised on the thread that made the notifier, whose message loop the host ends from the
             // handler: Mono's Application.Exit ends only the loop of the thread it is called on.
-            SynchronizationContext creatorContext = SynchronizationContext.Current;
-            FormClosed += (sender, e) => creatorContext.Post(state => { if (NotifierClosed != null) { NotifierClosed(this, new NotifierClosedEventArgs()); } }, null);
+            Control creatorThread = new Control();
+            creatorThread.CreateControl();
+            FormClosed += (sender, e) => creatorThread.BeginInvoke(new Action(() => { if (NotifierClosed != null) { NotifierClosed(this, new NotifierClosedEventArgs()); } }));
         }
 
         public void PlaceInBottomRightCorner()
@@ -51,9 +55,13 @@ namespace WinAutomation.Shared.Runtime
             Location = new Point(workingArea.Right - Width, workingArea.Bottom - Height);
         }
 
+        /// <summary>
+        /// Records the step; the notifier's own thread shows it at its next tick, so a job may call
+        /// this before the window exists.
+        /// </summary>
         public void LazyNotifyJobEnteringStep(string functionName, int stepNumber, string actionName, bool isWaitAction)
         {
-            _StepLabel.Text = functionName + ", step " + stepNumber + ": " + actionName;
+            _EnteredStep = functionName + ", step " + stepNumber + ": " + actionName;
         }
 
         public void NotifyJobMessage(string message)
@@ -67,6 +75,8 @@ namespace WinAutomation.Shared.Runtime
         public void NotifyJobCompleted(RunResult runResult)
         {
             _StopButton.Enabled = false;
+            _StepTimer.Stop();
+            _StepLabel.Text = _EnteredStep;
             if (runResult.RunStatus == RunStatus.Completed) { _OutcomeLabel.Text = "Completed"; }
             else if (runResult.RunStatus == RunStatus.Failed) { _OutcomeLabel.Text = "Failed in " + runResult.FailedAction + ": " + runResult.ErrorMessage; }
             else { _OutcomeLabel.Text = "Cancelled by user at " + runResult.FailedAction; }

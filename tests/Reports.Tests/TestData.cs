@@ -4,9 +4,6 @@ using System.IO;
 using System.Net;
 using System.Threading;
 using WinAutomation.Actions.Runtime;
-using Xunit;
-
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Reports.Tests
 {
