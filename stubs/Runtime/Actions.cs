@@ -2,6 +2,7 @@
 // web actions, each doing the work that the job's calls ask for. Options that the job does not
 // pass are not offered.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -92,7 +93,7 @@ namespace WinAutomation.Actions.Runtime.TextActions
 
         public static void JoinText(Variant listOfTexts, Variant customSeparator, ref Variant joinedText, int separatorType, int standardDelimiter, int delimiterTimes)
         {
-            joinedText = new TextVariant(string.Join(NewLine, ((System.Collections.Generic.IEnumerable<Variant>)listOfTexts).Select(text => text.ToString())));
+            joinedText = new TextVariant(string.Join(NewLine, ((IEnumerable<Variant>)listOfTexts).Select(text => text.ToString())));
         }
 
         /// <summary>

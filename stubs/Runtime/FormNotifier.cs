@@ -18,7 +18,7 @@ namespace WinAutomation.Shared.Runtime
         private readonly Label _MessageLabel;
         private readonly Label _OutcomeLabel;
         private readonly Button _StopButton;
-        private readonly System.Windows.Forms.Timer _StepTimer = new System.Windows.Forms.Timer { Interval = 100 };
+        private readonly Timer _StepTimer = new Timer { Interval = 100 };
         private volatile string _EnteredStep = string.Empty;
 
         public event Action<Guid> StopInstance;
