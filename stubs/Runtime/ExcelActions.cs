@@ -34,7 +34,11 @@ namespace WinAutomation.Actions.Runtime.ExcelActions
 
         public static void AddNewWorksheet(Variant instance, Variant name, bool option)
         {
-            ActionFailure.Run(1200401, () => { ExcelOf(instance).Worksheet = ExcelOf(instance).Workbook.AddWorksheet(name.ToString()); });
+            ActionFailure.Run(1200401, () =>
+            {
+                ExcelInstance excel = ExcelOf(instance);
+                excel.Worksheet = excel.Workbook.AddWorksheet(name.ToString());
+            });
         }
 
         /// <summary>
@@ -45,10 +49,11 @@ namespace WinAutomation.Actions.Runtime.ExcelActions
             ActionFailure.Run(1200701, () =>
             {
                 IXLWorksheet worksheet = ExcelOf(instance).Worksheet;
+                int rowNumber = (int)((NumericVariant)row).Value;
                 int columnNumber = (int)((NumericVariant)column).Value;
                 foreach (Variant item in value as IEnumerable<Variant> ?? new[] { value })
                 {
-                    IXLCell cell = worksheet.Cell((int)((NumericVariant)row).Value, columnNumber++);
+                    IXLCell cell = worksheet.Cell(rowNumber, columnNumber++);
                     string text = item.ToString();
                     double number;
                     // Stored as Excel stores a typed entry: a number as a number, empty text clears.
@@ -66,8 +71,9 @@ namespace WinAutomation.Actions.Runtime.ExcelActions
         {
             ActionFailure.Run(1200201, () =>
             {
-                ExcelOf(instance).Workbook.SaveAs(path.ToString());
-                ExcelOf(instance).Workbook.Dispose();
+                XLWorkbook workbook = ExcelOf(instance).Workbook;
+                workbook.SaveAs(path.ToString());
+                workbook.Dispose();
             });
         }
 
