@@ -49,6 +49,15 @@ namespace WinAutomation.Shared.Runtime
             FormClosed += (sender, e) => creatorThread.BeginInvoke(new Action(() => { if (NotifierClosed != null) { NotifierClosed(this, new NotifierClosedEventArgs()); } }));
         }
 
+        /// <summary>
+        /// False once the window is gone, as in Windows Forms; Mono's answer stays true from
+        /// another thread, and its Invoke then throws.
+        /// </summary>
+        public new bool InvokeRequired
+        {
+            get { return IsHandleCreated && base.InvokeRequired; }
+        }
+
         public void PlaceInBottomRightCorner()
         {
             Rectangle workingArea = Screen.PrimaryScreen.WorkingArea;

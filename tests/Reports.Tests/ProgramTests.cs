@@ -129,6 +129,20 @@ namespace Reports.Tests
         }
 
         [Fact]
+        public void ClosingTheNotifierWhileTheJobRunsLetsItFinishAndTheProgramExitsWithZero()
+        {
+            using (TestData data = new TestData(weeklyRows: 3000))
+            {
+                RunningProgram program = new RunningProgram();
+                WaitUntil(() => program.Shown.Contains("Weekly, step 2"));
+                Assert.False(File.Exists(data.Workbook));
+
+                Assert.Equal(0, program.Close());
+                Assert.True(File.Exists(data.Workbook));
+            }
+        }
+
+        [Fact]
         public void AFailedStepIsReportedInAMessageBoxAndTheProgramExitsWithOne()
         {
             using (TestData data = new TestData(withWeeklyArchive: false))
