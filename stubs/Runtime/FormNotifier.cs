@@ -20,6 +20,7 @@ namespace WinAutomation.Shared.Runtime
         private readonly Button _StopButton;
         private readonly Timer _StepTimer = new Timer { Interval = 100 };
         private volatile string _EnteredStep = string.Empty;
+        private readonly Control _CreatorThread = new Control();
 
         public event Action<Guid> StopInstance;
         public event EventHandler<NotifierClosedEventArgs> NotifierClosed;
@@ -44,18 +45,23 @@ namespace WinAutomation.Shared.Runtime
             Load += (sender, e) => _StepTimer.Start();
             // Raised on the thread that made the notifier, whose message loop the host ends from the
             // handler: Mono's Application.Exit ends only the loop of the thread it is called on.
-            Control creatorThread = new Control();
-            creatorThread.CreateControl();
-            FormClosed += (sender, e) => creatorThread.BeginInvoke(new Action(() => { if (NotifierClosed != null) { NotifierClosed(this, new NotifierClosedEventArgs()); } }));
+            _CreatorThread.CreateControl();
+            FormClosed += (sender, e) => _CreatorThread.BeginInvoke(new Action(() => { if (NotifierClosed != null) { NotifierClosed(this, new NotifierClosedEventArgs()); } }));
         }
 
         /// <summary>
-        /// False once the window is gone, as in Windows Forms; Mono's answer stays true from
-        /// another thread, and its Invoke then throws.
+        /// With no window (not yet made, or closed), calls go to the thread that made the notifier:
+        /// Mono's Invoke throws for a control with no window, and its Application.Exit called from
+        /// the job's thread does not always end the host's message loop.
         /// </summary>
         public new bool InvokeRequired
         {
-            get { return IsHandleCreated && base.InvokeRequired; }
+            get { return IsHandleCreated ? base.InvokeRequired : _CreatorThread.InvokeRequired; }
+        }
+
+        public new object Invoke(Delegate method, object[] args)
+        {
+            return IsHandleCreated ? base.Invoke(method, args) : _CreatorThread.Invoke(method, args);
         }
 
         public void PlaceInBottomRightCorner()
