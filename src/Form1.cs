@@ -229,13 +229,17 @@ namespace WinAutomation.Actions.Runtime
             myJob.EnteringStep += Job_EnteringStep;
             // The notifier runs its own message loop on a separate thread so it stays responsive
             // while the main form's thread is busy.
+            ManualResetEvent notifierHandleCreated = new ManualResetEvent(false);
+            _FormNotifier.HandleCreated += (object notifier, EventArgs handleCreatedEventArgs) => notifierHandleCreated.Set();
             Thread notifierThread = new Thread(() => { System.Windows.Forms.Application.Run(_FormNotifier); }); 
             notifierThread.Start();
             // Set after the notifier thread starts but before the job starts, so early job events
             // are not dropped.
             IsNotifierOpen = true;
 
-            _JobThread = new Thread(myJob.Execute);
+            // The job thread waits until the notifier has its window handle, so the job's calls to
+            // the notifier are marshalled onto the notifier's thread from the first step.
+            _JobThread = new Thread(() => { notifierHandleCreated.WaitOne(); myJob.Execute(); });
             // The job runs on an STA thread, as required by COM and clipboard style actions it may
             // perform.
             _JobThread.SetApartmentState(ApartmentState.STA);

@@ -42,10 +42,9 @@ namespace WinAutomation.Actions.Runtime
 
             foreach (System.Reflection.Assembly assemblyToCheck in System.AppDomain.CurrentDomain.GetAssemblies())
             {
-                // Compares only the simple name before the first comma, so a loaded assembly
-                // satisfies a request for any version or key. A name with no comma makes IndexOf
-                // return -1 and Substring throw.
-                if (args.Name.Substring(0, args.Name.IndexOf(",")) == assemblyToCheck.GetName().Name)
+                // Compares only the simple name before the first comma, if any, so a loaded
+                // assembly satisfies a request for any version or key.
+                if (args.Name.Split(',')[0] == assemblyToCheck.GetName().Name)
                 {
                     return assemblyToCheck;
                 }
@@ -61,12 +60,14 @@ namespace WinAutomation.Actions.Runtime
             {
                 try
                 {
-                    System.IO.Stream assemblyStream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName);
-                    assemblyStream.Position = 0;
-                    Byte[] assemblyByteArray = new Byte[assemblyStream.Length];
-                    // A single Read call is assumed to fill the whole buffer.
-                    assemblyStream.Read(assemblyByteArray, 0, assemblyByteArray.Length);
-                    System.Reflection.Assembly.Load(assemblyByteArray);
+                    using (System.IO.Stream assemblyStream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName))
+                    {
+                        assemblyStream.Position = 0;
+                        Byte[] assemblyByteArray = new Byte[assemblyStream.Length];
+                        // A single Read call is assumed to fill the whole buffer.
+                        assemblyStream.Read(assemblyByteArray, 0, assemblyByteArray.Length);
+                        System.Reflection.Assembly.Load(assemblyByteArray);
+                    }
                 }
                 catch (BadImageFormatException)
                 {
