@@ -23,7 +23,6 @@ namespace WinAutomation.Actions.Runtime
         
         public override void Execute()
         {
-            int tries = 0;
             string nameOfFunctionUnderExecution;
             int currentActionOfJobFunction;
             
@@ -46,7 +45,6 @@ namespace WinAutomation.Actions.Runtime
 
             // Prepare the JobFunctionDelegate Table
             CompiledJob.JobFunctionsTable["Main"] = delegate(bool invokedThroughJumpstart) {
-                    tries = 0;
                     // Every step calls OnEnteringStep with the function name and step number.
                     // Those two values are what the error report in Execute records when a step
                     // fails, so they must be set before the action runs.
@@ -63,7 +61,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     OnEnteringStep(nameOfFunctionUnderExecution = "Main", currentActionOfJobFunction = 2, "Launch Excel", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -94,7 +91,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     OnEnteringStep(nameOfFunctionUnderExecution = "Main", currentActionOfJobFunction = 3, "Run Function", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -104,7 +100,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     OnEnteringStep(nameOfFunctionUnderExecution = "Main", currentActionOfJobFunction = 4, "Run Function", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -114,7 +109,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     OnEnteringStep(nameOfFunctionUnderExecution = "Main", currentActionOfJobFunction = 5, "Close Excel", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -149,7 +143,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     OnEnteringStep(nameOfFunctionUnderExecution = "Main", currentActionOfJobFunction = 6, "Launch Excel", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -186,7 +179,6 @@ namespace WinAutomation.Actions.Runtime
             // downloadsfolder becomes C:\Users\x\Desktop\Temp and excelfile becomes
             // C:\Users\x\Desktop\Temp\Reports.xlsx.
             CompiledJob.JobFunctionsTable["Variables"] = delegate(bool invokedThroughJumpstart) {
-                    tries = 0;
                     this.OnEnteringStep(nameOfFunctionUnderExecution = "Variables", currentActionOfJobFunction = 1, "Get Special Folder", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -199,7 +191,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     OnEnteringStep(nameOfFunctionUnderExecution = "Variables", currentActionOfJobFunction = 2, "Create Folder", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -234,7 +225,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     OnEnteringStep(nameOfFunctionUnderExecution = "Variables", currentActionOfJobFunction = 3, "Empty Folder", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -260,7 +250,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     OnEnteringStep(nameOfFunctionUnderExecution = "Variables", currentActionOfJobFunction = 4, "Set Variable", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -278,7 +267,6 @@ namespace WinAutomation.Actions.Runtime
             // file, splits each line into five columns and writes them to a new "Weekly"
             // worksheet.
             CompiledJob.JobFunctionsTable["Weekly"] = delegate(bool invokedThroughJumpstart) {
-                    tries = 0;
                     MyJob This = this;
                     this.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 1, "Empty Folder", false);
                     if (CompiledJob.JobStopRequestReceived) {
@@ -305,7 +293,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 6, "Download from Web", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -356,7 +343,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 7, "Unzip Files", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -400,7 +386,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 8, "Get Files in Folder", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -435,7 +420,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 9, "Set Variable", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -449,7 +433,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 10, "Read Text from File", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -486,7 +469,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 11, "Join Text", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -506,7 +488,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 12, "Parse Text", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -539,7 +520,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 13, "Trim Text", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -557,7 +537,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 14, "Split Text", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -577,7 +556,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 15, "Join Text", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -597,7 +575,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 16, "Replace Text", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -623,7 +600,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 17, "Trim Text", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -643,7 +619,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 18, "Split Text", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -665,7 +640,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 19, "Set Variable", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -679,7 +653,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 20, "Create New List", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -697,7 +670,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 21, "Create New List", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -713,7 +685,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 22, "Create New List", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -729,7 +700,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 23, "Create New List", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -745,7 +715,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 24, "Create New List", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -761,7 +730,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 25, "For Each", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -776,7 +744,6 @@ namespace WinAutomation.Actions.Runtime
                             throw new JobStoppedAbruptlyException();
                         }
                         
-                        tries = 0;
                         This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 26, "Split Text", false);
                         if (CompiledJob.JobStopRequestReceived) {
                             throw new JobStoppedAbruptlyException();
@@ -796,7 +763,6 @@ namespace WinAutomation.Actions.Runtime
                             throw new JobStoppedAbruptlyException();
                         }
                         
-                        tries = 0;
                         This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 27, "Add Item to List", false);
                         if (CompiledJob.JobStopRequestReceived) {
                             throw new JobStoppedAbruptlyException();
@@ -807,7 +773,6 @@ namespace WinAutomation.Actions.Runtime
                             throw new JobStoppedAbruptlyException();
                         }
                         
-                        tries = 0;
                         This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 28, "Add Item to List", false);
                         if (CompiledJob.JobStopRequestReceived) {
                             throw new JobStoppedAbruptlyException();
@@ -818,7 +783,6 @@ namespace WinAutomation.Actions.Runtime
                             throw new JobStoppedAbruptlyException();
                         }
                         
-                        tries = 0;
                         This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 29, "Add Item to List", false);
                         if (CompiledJob.JobStopRequestReceived) {
                             throw new JobStoppedAbruptlyException();
@@ -829,7 +793,6 @@ namespace WinAutomation.Actions.Runtime
                             throw new JobStoppedAbruptlyException();
                         }
                         
-                        tries = 0;
                         This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 30, "Add Item to List", false);
                         if (CompiledJob.JobStopRequestReceived) {
                             throw new JobStoppedAbruptlyException();
@@ -840,7 +803,6 @@ namespace WinAutomation.Actions.Runtime
                             throw new JobStoppedAbruptlyException();
                         }
                         
-                        tries = 0;
                         This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 31, "Add Item to List", false);
                         if (CompiledJob.JobStopRequestReceived) {
                             throw new JobStoppedAbruptlyException();
@@ -851,7 +813,6 @@ namespace WinAutomation.Actions.Runtime
                             throw new JobStoppedAbruptlyException();
                         }
                         
-                        tries = 0;
                         This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 32, "End Loop", false);
                         if (CompiledJob.JobStopRequestReceived) {
                             throw new JobStoppedAbruptlyException();
@@ -861,7 +822,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 33, "Add New Worksheet", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -893,7 +853,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 34, "Write to Excel", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -925,7 +884,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 35, "Write to Excel", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -955,7 +913,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 36, "Write to Excel", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -985,7 +942,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 37, "Write to Excel", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1015,7 +971,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 38, "Write to Excel", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1045,7 +1000,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Weekly", currentActionOfJobFunction = 39, "Write to Excel", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1080,7 +1034,6 @@ namespace WinAutomation.Actions.Runtime
             // Monthly follows the same steps as Weekly, but uses the monthly archive and its own
             // end anchor for the table.
             CompiledJob.JobFunctionsTable["Monthlty"] = delegate(bool invokedThroughJumpstart) {
-                    tries = 0;
                     MyJob This = this;
                     this.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 1, "Empty Folder", false);
                     if (CompiledJob.JobStopRequestReceived) {
@@ -1105,7 +1058,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 4, "Download from Web", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1154,7 +1106,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 5, "Unzip Files", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1196,7 +1147,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 6, "Get Files in Folder", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1229,7 +1179,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 7, "Set Variable", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1243,7 +1192,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 8, "Read Text from File", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1278,7 +1226,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 9, "Join Text", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1298,7 +1245,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 10, "Parse Text", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1333,7 +1279,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 11, "Trim Text", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1351,7 +1296,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 12, "Split Text", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1371,7 +1315,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 13, "Join Text", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1391,7 +1334,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 14, "Replace Text", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1413,7 +1355,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 15, "Trim Text", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1431,7 +1372,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 16, "Split Text", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1451,7 +1391,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 17, "Set Variable", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1465,7 +1404,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 18, "Create New List", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1481,7 +1419,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 19, "Create New List", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1497,7 +1434,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 20, "Create New List", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1513,7 +1449,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 21, "Create New List", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1529,7 +1464,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 22, "Create New List", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1545,7 +1479,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 23, "For Each", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1557,7 +1490,6 @@ namespace WinAutomation.Actions.Runtime
                             throw new JobStoppedAbruptlyException();
                         }
                         
-                        tries = 0;
                         This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 24, "Split Text", false);
                         if (CompiledJob.JobStopRequestReceived) {
                             throw new JobStoppedAbruptlyException();
@@ -1577,7 +1509,6 @@ namespace WinAutomation.Actions.Runtime
                             throw new JobStoppedAbruptlyException();
                         }
                         
-                        tries = 0;
                         This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 25, "Add Item to List", false);
                         if (CompiledJob.JobStopRequestReceived) {
                             throw new JobStoppedAbruptlyException();
@@ -1588,7 +1519,6 @@ namespace WinAutomation.Actions.Runtime
                             throw new JobStoppedAbruptlyException();
                         }
                         
-                        tries = 0;
                         This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 26, "Add Item to List", false);
                         if (CompiledJob.JobStopRequestReceived) {
                             throw new JobStoppedAbruptlyException();
@@ -1599,7 +1529,6 @@ namespace WinAutomation.Actions.Runtime
                             throw new JobStoppedAbruptlyException();
                         }
                         
-                        tries = 0;
                         This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 27, "Add Item to List", false);
                         if (CompiledJob.JobStopRequestReceived) {
                             throw new JobStoppedAbruptlyException();
@@ -1610,7 +1539,6 @@ namespace WinAutomation.Actions.Runtime
                             throw new JobStoppedAbruptlyException();
                         }
                         
-                        tries = 0;
                         This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 28, "Add Item to List", false);
                         if (CompiledJob.JobStopRequestReceived) {
                             throw new JobStoppedAbruptlyException();
@@ -1621,7 +1549,6 @@ namespace WinAutomation.Actions.Runtime
                             throw new JobStoppedAbruptlyException();
                         }
                         
-                        tries = 0;
                         This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 29, "Add Item to List", false);
                         if (CompiledJob.JobStopRequestReceived) {
                             throw new JobStoppedAbruptlyException();
@@ -1632,7 +1559,6 @@ namespace WinAutomation.Actions.Runtime
                             throw new JobStoppedAbruptlyException();
                         }
                         
-                        tries = 0;
                         This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 30, "End Loop", false);
                         if (CompiledJob.JobStopRequestReceived) {
                             throw new JobStoppedAbruptlyException();
@@ -1642,7 +1568,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 31, "Add New Worksheet", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1673,7 +1598,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 32, "Write to Excel", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1703,7 +1627,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 33, "Write to Excel", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1733,7 +1656,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 34, "Write to Excel", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1763,7 +1685,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 35, "Write to Excel", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1793,7 +1714,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 36, "Write to Excel", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
@@ -1823,7 +1743,6 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     
-                    tries = 0;
                     This.OnEnteringStep(nameOfFunctionUnderExecution = "Monthlty", currentActionOfJobFunction = 37, "Write to Excel", false);
                     if (CompiledJob.JobStopRequestReceived) {
                         throw new JobStoppedAbruptlyException();
