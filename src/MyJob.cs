@@ -124,7 +124,7 @@ namespace WinAutomation.Actions.Runtime
                         ExcelActions.CloseExcel(tmpInit, tmpUpdate, 2);
                         // The stored instance is replaced with an empty one after closing, so the
                         // next launch does not reuse the closed instance.
-                        this._Variables["excelinstance"] = new ExcelInstanceVariant((ExcelInstanceVariant.IExcelInstanceFacadeToVariant)null);
+                        this._Variables["excelinstance"] = new ExcelInstanceVariant(null);
                     }
                     catch (ActionException ActionException_2) {
                         if (CompiledJob.JobStopRequestReceived) {
@@ -255,7 +255,7 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     // Action "SetVariable"
-                    Variant tmpValue = ((Variant)(new TextVariant("")) + this._Variables["downloadsfolder"]) + new TextVariant("\\Reports.xlsx");
+                    Variant tmpValue = (new TextVariant("") + this._Variables["downloadsfolder"]) + new TextVariant("\\Reports.xlsx");
                     Variant tmpIn_2 = Variant.CreateVariant(this._Variables["excelfile"]);
                     Variables.SetVariable(tmpValue, ref tmpIn_2);
                     this._Variables["excelfile"] = tmpIn_2;
@@ -645,7 +645,7 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     // Action "SetVariable_3"
-                    Variant tmpValue_2 = ((Variant)(new TextVariant("")) + new TextVariant("_    ")) + This._Variables["firstblock_l"][new NumericVariant(0)];
+                    Variant tmpValue_2 = (new TextVariant("") + new TextVariant("_    ")) + This._Variables["firstblock_l"][new NumericVariant(0)];
                     Variant tmpIn_2 = Variant.CreateVariant(This._Variables["firstblock_l"][new NumericVariant(0)]);
                     Variables.SetVariable(tmpValue_2, ref tmpIn_2);
                     This._Variables["firstblock_l"][new NumericVariant(0)] = tmpIn_2;
@@ -1396,7 +1396,7 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     // Action "SetVariable_5"
-                    Variant tmpValue_2 = ((Variant)(new TextVariant("")) + new TextVariant("_    ")) + This._Variables["firstblock_l"][new NumericVariant(0)];
+                    Variant tmpValue_2 = (new TextVariant("") + new TextVariant("_    ")) + This._Variables["firstblock_l"][new NumericVariant(0)];
                     Variant tmpIn_2 = Variant.CreateVariant(This._Variables["firstblock_l"][new NumericVariant(0)]);
                     Variables.SetVariable(tmpValue_2, ref tmpIn_2);
                     This._Variables["firstblock_l"][new NumericVariant(0)] = tmpIn_2;
