@@ -184,7 +184,7 @@ namespace WinAutomation.Actions.Runtime
                         throw new JobStoppedAbruptlyException();
                     }
                     Variant tmpInOut = Variant.CreateVariant(this._Variables["desktop"]);
-                    FileFolderActions.GetSpecialFolder(ref tmpInOut, 16);
+                    FileFolderActions.GetSpecialFolder(ref tmpInOut, (int)Environment.SpecialFolder.DesktopDirectory);
                     this._Variables["desktop"] = tmpInOut;
                     
                     if (CompiledJob.JobStopRequestReceived) {
