@@ -176,17 +176,15 @@ namespace WinAutomation.Actions.Runtime
             get
             {
                 bool lockTaken = false;
-                bool result;
                 try
                 {
                     System.Threading.Monitor.Enter(_SyncObject, ref lockTaken);
-                    result = _IsNotifierOpen;
+                    return _IsNotifierOpen;
                 }
                 finally
                 {
                     if (lockTaken) { System.Threading.Monitor.Exit(_SyncObject); }
                 }
-                return result;
             }
             set
             {
